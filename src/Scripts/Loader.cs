@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Loader : MonoBehaviour
+{
+	void Start ()
+	{
+		Application.LoadLevel ("Menu");
+	}
+}
