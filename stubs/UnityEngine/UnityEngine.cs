@@ -104,8 +104,7 @@ namespace UnityEngine
 		// The object has no children here, so the message goes to its own scripts.
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
-			foreach (MonoBehaviour script in owner.components.OfType<MonoBehaviour>().ToList())
-				Engine.Send(script, methodName);
+			Engine.SendAll(owner, methodName);
 		}
 	}
 
@@ -169,8 +168,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.enabled)) Send(script, "Update");
 			Move();
 			Overlap();
+			List<MonoBehaviour> drawing = Scripts().Where(s => s.enabled).ToList();
 			for (int pass = 0; pass < 2; pass++)
-				foreach (MonoBehaviour script in Scripts().Where(s => s.enabled)) Send(script, "OnGUI");
+				foreach (MonoBehaviour script in drawing) Send(script, "OnGUI");
 			Clear(objects.Where(o => o.dieAt <= Time.time).ToList());
 			Input.Age();
 		}
@@ -271,16 +271,17 @@ namespace UnityEngine
 					if ((p.x - q.x) * (p.x - q.x) + (p.y - q.y) * (p.y - q.y) >= reach * reach) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					Trigger(a, b);
-					Trigger(b, a);
+					SendAll(a.gameObject, "OnTriggerEnter2D", b);
+					SendAll(b.gameObject, "OnTriggerEnter2D", a);
 				}
 			touching = now;
 		}
 
-		static void Trigger(Collider2D self, Collider2D other)
+		// The message to every script on the object.
+		internal static void SendAll(GameObject target, string message, params object[] args)
 		{
-			foreach (MonoBehaviour script in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-				Send(script, "OnTriggerEnter2D", other);
+			foreach (MonoBehaviour script in target.components.OfType<MonoBehaviour>().ToList())
+				Send(script, message, args);
 		}
 	}
 
