@@ -60,6 +60,9 @@ public class GameTests
 		Assert.Contains("label \"Volume Off\"", off);
 		Assert.DoesNotContain("sounds", off);
 		Assert.Equal(0, AudioListener.volume);
+		// A touch brings one more GUI call in a frame; the label must still show the setting.
+		GameObject.Find("volume").GetComponent<GUIText>().BroadcastMessage("OnGUI", SendMessageOptions.DontRequireReceiver);
+		Assert.Contains("label \"Volume Off\"", Do("wait 1"));
 		Host.Boot();
 		Assert.Contains("label \"Volume Off\"", Do("wait 2"));
 		string on = Do(Volume);

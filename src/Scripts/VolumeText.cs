@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class VolumeText : MonoBehaviour {
 	void OnGUI () {
-		if(guiText.text.Equals("Volume On")) {
+		if(AudioListener.volume == 0) {
 			guiText.text = "Volume Off";
 		}
 		else {
